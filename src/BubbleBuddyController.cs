@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Drives the character's ground check, dizzy state, tool switching and the confetti jump. Tool

@@ -6,7 +6,7 @@ using System.Collections;
 /// Drives one face sprite; a blink always ends on the default face, overwriting whatever expression
 /// was showing.
 /// </summary>
-public class FacialAnimationController : MonoBehaviour
+public partial class FacialAnimationController : MonoBehaviour
 {
     [SerializeField]
     private SpriteRenderer faceRenderer;
@@ -57,11 +57,6 @@ public class FacialAnimationController : MonoBehaviour
     /// </summary>
     private float inactivityThreshold = 10f;
     private bool isInactive = false;
-    void Start()
-    {
-        // Start periodic blinking
-        InvokeRepeating("Blink", blinkInterval, blinkInterval);
-    }
 
     void Update()
     {
@@ -123,7 +118,7 @@ public class FacialAnimationController : MonoBehaviour
                 break;
 
             default:
-                Debug.LogWarning("Unknown expression: " + expression);
+                SetDictionaryExpression(expression);
                 break;
         }
     }

@@ -3,13 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-public class FacialAnimationController : MonoBehaviour
+public partial class FacialAnimationController : MonoBehaviour
 {
     // Reference to the SpriteRenderer for the face
     public SpriteRenderer faceSpriteRenderer;
 
-    // List of all face sprites here
-    public Sprite defaultFace;
+    // List of all face sprites here; defaultFace is declared in FacialAnimationController.2.cs
     public Sprite shockedFace;
     public Sprite smile;
     public Sprite hugSmile;
@@ -28,8 +27,12 @@ public class FacialAnimationController : MonoBehaviour
     /// </summary>
     void Start()
     {
-        // initialize the dictionary with the expression names and corresponding sprites
-        faceExpressions = new Dictionary<string, Sprite>
+        // Start periodic blinking
+        InvokeRepeating("Blink", blinkInterval, blinkInterval);
+
+        // initialize the dictionary with the expression names and corresponding sprites; names are
+        // matched in any letter case
+        faceExpressions = new Dictionary<string, Sprite>(System.StringComparer.OrdinalIgnoreCase)
         {
             { "default", defaultFace },
             { "shock", shockedFace },
@@ -46,27 +49,19 @@ public class FacialAnimationController : MonoBehaviour
         SetFaceExpression("default");
     }
 
-    // Method to update the face expression based on a condition
-    public void SetFaceExpression(string conditionKey)
+    // The expressions that the switch in FacialAnimationController.2.cs does not name
+    private void SetDictionaryExpression(string conditionKey)
     {
         // Check if the condition key exists in the dictionary
         if (faceExpressions.ContainsKey(conditionKey))
         {
-            // Keys are case-sensitive; an unknown key leaves the current face and logs a warning.
-            faceSpriteRenderer.sprite = faceExpressions[conditionKey];
+            // An unknown key leaves the current face and logs a warning.
+            faceRenderer.sprite = faceExpressions[conditionKey];
         }
         else
         {
             
             Debug.LogWarning("Face expression for condition " + conditionKey + " not found!");
         }
-    }
-
-    /// <summary>
-    /// Sets the sprite directly, without a dictionary lookup, so it works even if the dictionary is
-    /// not built yet.
-    /// </summary>
-    public void SetEndGameFace(){
-        faceSpriteRenderer.sprite = endGameFace;
     }
 }

@@ -8,7 +8,11 @@ using Xunit;
 /// <summary>Each test starts from a fresh game scene, built by example/ as the player loads it.</summary>
 public abstract class Play
 {
-    protected Play() => Program.Start(1);
+    protected Play()
+    {
+        Player.log.Clear();
+        Program.Start(1);
+    }
 
     protected static void Run(params string[] commands)
     {

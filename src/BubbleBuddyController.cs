@@ -92,13 +92,6 @@ public class BubbleBuddyController : MonoBehaviour
 
         isGrounded = isLeftLegGrounded && isRightLegGrounded;
 
-        // This clears isDizzy on every frame it is set, so the dizzy face is replaced by "default"
-        // as soon as the next ground check runs, well before dizzyDuration ends.
-        if (isDizzy)
-        {
-            SetDizzyState(false);
-        }
-
         if (isGrounded)
         {
             timeNotGrounded = 0f;

@@ -22,7 +22,7 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(Object obj, float t = 0f) => Player.destroys.Add((Time.time + t, obj));
+        public static void Destroy(Object obj, float t = 0f) => Player.destroys.Add((Time.now + t, obj));
 
         public static T FindAnyObjectByType<T>() where T : Object => Player.Components<T>().FirstOrDefault();
     }
@@ -166,7 +166,7 @@ namespace UnityEngine
     {
         internal bool started;
         List<Coroutine> coroutines = new List<Coroutine>();
-        List<(string method, float due, float rate)> invokes = new List<(string, float, float)>();
+        List<(string method, double due, float rate)> invokes = new List<(string, double, float)>();
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -178,17 +178,17 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine coroutine) => coroutines.Remove(coroutine);
         public void StopAllCoroutines() => coroutines.Clear();
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add((methodName, Time.time + time, repeatRate));
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add((methodName, Time.now + time, repeatRate));
         public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
 
         internal void RunDue()
         {
             foreach (Coroutine c in coroutines.ToList())
-                if (coroutines.Contains(c) && c.due <= Time.time + 1e-4f)
+                if (coroutines.Contains(c) && c.due <= Time.now + 1e-6)
                     Player.Guard(() => { if (!c.Step()) coroutines.Remove(c); });
             for (int i = 0; i < invokes.Count; i++)
             {
-                if (invokes[i].due > Time.time + 1e-4f) continue;
+                if (invokes[i].due > Time.now + 1e-6) continue;
                 invokes[i] = (invokes[i].method, invokes[i].due + invokes[i].rate, invokes[i].rate);
                 Player.Call(this, invokes[i].method, null);
             }
@@ -199,7 +199,7 @@ namespace UnityEngine
             var copy = (MonoBehaviour)base.Copy();
             copy.started = false;
             copy.coroutines = new List<Coroutine>();
-            copy.invokes = new List<(string, float, float)>();
+            copy.invokes = new List<(string, double, float)>();
             return copy;
         }
     }
@@ -208,12 +208,12 @@ namespace UnityEngine
     public class Coroutine
     {
         internal IEnumerator routine;
-        internal float due;
+        internal double due;
 
         internal bool Step()
         {
             if (!routine.MoveNext()) return false;
-            due = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime / 2);
+            due = Time.now + (routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime / 2);
             return true;
         }
     }
@@ -228,7 +228,8 @@ namespace UnityEngine
     {
         public static float deltaTime => 0.02f;
         public static float fixedDeltaTime => 0.02f;
-        public static float time { get; internal set; }
+        internal static double now;
+        public static float time => (float)now;
     }
 
     public static class Input
@@ -272,7 +273,7 @@ namespace UnityEngine
         public static readonly List<Action> scenes = new List<Action>();
         public static readonly List<string> log = new List<string>();
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static List<(float due, Object obj)> destroys = new List<(float, Object)>();
+        internal static List<(double due, Object obj)> destroys = new List<(double, Object)>();
         internal static int sceneIndex, pendingScene = -1;
 
         public static void LoadScene(int index)
@@ -286,7 +287,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.time += Time.deltaTime;
+            Time.now += Time.deltaTime;
             Input.Advance();
             Camera camera = Camera.main;
             if (Input.GetMouseButtonDown(0) && camera != null)
@@ -304,7 +305,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Components<MonoBehaviour>().Where(Live).ToList()) b.RunDue();
             Physics2D.Step(Time.deltaTime);
             foreach (Video.VideoPlayer video in Components<Video.VideoPlayer>().ToList()) video.Advance(Time.deltaTime);
-            foreach (var due in destroys.Where(d => d.due <= Time.time + 1e-4f).ToList())
+            foreach (var due in destroys.Where(d => d.due <= Time.now + 1e-6).ToList())
             {
                 destroys.Remove(due);
                 if (due.obj is GameObject go) go.Clear();

@@ -49,6 +49,7 @@ public static class Program
                         button.onClick.Invoke();
                     else
                         Console.WriteLine(word[1] + " does not respond");
+                    Player.Frame();
                     break;
                 case "hover":
                 case "leave":

@@ -6,7 +6,7 @@ using TMPro;
 /// <summary>
 /// The GameObject name must equal a ShopItemSO asset name for a purchase to reveal this tab.
 /// </summary>
-public class InventoryButton : MonoBehaviour
+public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
     [SerializeField]
     private TMP_Text tooltipText; //name of the variable

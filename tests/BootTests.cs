@@ -27,4 +27,14 @@ public class BootTests
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Contains("WARNING: Next scene index is out of bounds. Ensure you have added scenes to the build settings.", Player.log.GetRange(before, Player.log.Count - before));
     }
+
+    [Fact]
+    public void BootWithoutAVideoPlayerLogsAnError()
+    {
+        Program.Start();
+        Player.scenes[0] = () => new GameObject("BootVideo", typeof(BootVid));
+        Player.LoadScene(0);
+        Program.Run("wait 0.02");
+        Assert.Contains("ERROR: No VideoPlayer component found on this GameObject.", Player.log);
+    }
 }

@@ -54,10 +54,10 @@ public static class Program
                 case "hover":
                 case "leave":
                     if (UnityEngine.Object.FindAnyObjectByType<EventSystem>() == null) break;
-                    foreach (var handler in Find(word[1]).GetComponents<IPointerEnterHandler>().Where(_ => word[0] == "hover"))
-                        handler.OnPointerEnter(new PointerEventData());
-                    foreach (var handler in Find(word[1]).GetComponents<IPointerExitHandler>().Where(_ => word[0] == "leave"))
-                        handler.OnPointerExit(new PointerEventData());
+                    if (word[0] == "hover")
+                        foreach (var handler in Find(word[1]).GetComponents<IPointerEnterHandler>()) handler.OnPointerEnter(new PointerEventData());
+                    else
+                        foreach (var handler in Find(word[1]).GetComponents<IPointerExitHandler>()) handler.OnPointerExit(new PointerEventData());
                     break;
                 case "pick":
                     Find(word[1]).GetComponent<TMP_Dropdown>().value = int.Parse(word[2]);

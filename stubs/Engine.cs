@@ -289,8 +289,7 @@ namespace UnityEngine
         {
             Time.now += Time.deltaTime;
             Input.Advance();
-            Camera camera = Camera.main;
-            if (Input.GetMouseButtonDown(0) && camera != null)
+            if (Input.GetMouseButtonDown(0) && Camera.main is Camera camera)
             {
                 Collider2D under = Physics2D.Raycast(camera.ScreenToWorldPoint(Input.mousePosition), Vector2.zero).collider;
                 if (under != null) Send(under.gameObject, "OnMouseDown");

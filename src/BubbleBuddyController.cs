@@ -70,9 +70,7 @@ public class BubbleBuddyController : MonoBehaviour
                 {
                     facialAnimationController.SetFaceExpression("wow");
                     JumpForJoy();
-                    // CurrentQuest is null once every quest is done, so this comparison needs a
-                    // remaining quest.
-                    if(questManager.CurrentQuest.questName == "Quest 5")
+                    if(questManager.CurrentQuest?.questName == "Quest 5")
                     {
                         questManager.UpdateProgress(1);
                     }

@@ -79,7 +79,7 @@ public class DraggableRagDoll : MonoBehaviour
                 Debug.Log("Valid throw detected!");
                 aud.Play();
                 
-                if (questManager.CurrentQuest.questName == "Quest 2")
+                if (questManager.CurrentQuest?.questName == "Quest 2")
                 {
                     questManager.UpdateProgress(1);
                 }

@@ -119,13 +119,13 @@ public class HugBubbleBuddy : MonoBehaviour
 
             // Quest 4 can finish during this call, and then the check below already sees Quest 6
             // within the same second.
-            if (questManager.CurrentQuest.questName == "Quest 4")
+            if (questManager.CurrentQuest?.questName == "Quest 4")
             {
                 questManager.UpdateProgress(1);
                 facialAnimationController.SetFaceExpression("hug");
             }
 
-            if (questManager.CurrentQuest.questName == "Quest 6")
+            if (questManager.CurrentQuest?.questName == "Quest 6")
             {
                 questManager.UpdateProgress(1);
 
@@ -179,7 +179,7 @@ public class HugBubbleBuddy : MonoBehaviour
     {
         // Letting go before 10 seconds in quest 6 clears its progress and colours, so the hug has
         // to be one unbroken hold.
-        if (questManager.CurrentQuest.questName == "Quest 6" && hugTimer < 10f)
+        if (questManager.CurrentQuest?.questName == "Quest 6" && hugTimer < 10f)
         {
             Debug.Log("Hug released early! Resetting quest progress.");
             questManager.ResetQuestProgress();

@@ -27,9 +27,7 @@ public class MoneyOnClick : MonoBehaviour
             Debug.Log("Player Stats Not Found.");
         }
         aud.Play();
-        // CurrentQuest becomes null after the last quest, and then this line needs a remaining
-        // quest.
-        if (questManager.CurrentQuest.questName == "Introduce yourself!")
+        if (questManager.CurrentQuest?.questName == "Introduce yourself!")
         {
             questManager.UpdateProgress(1);
         }

@@ -59,7 +59,7 @@ public class TickleBubbleBuddy : MonoBehaviour
             yield return new WaitForSeconds(tickleInterval);
         }
         // Progress goes up by 1 per finished tickle, and only while the quest is named "Quest 3".
-        if(questManager.CurrentQuest.questName == "Quest 3")
+        if(questManager.CurrentQuest?.questName == "Quest 3")
             questManager.UpdateProgress(1);
         
         isTickling = false;

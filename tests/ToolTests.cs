@@ -137,6 +137,20 @@ public class ToolTests : Play
     }
 
     [Fact]
+    public void ClickAndEveryToolStillWorkOnceAllQuestsAreDone()
+    {
+        At(7);
+        Run("click 0 0", "button Confetti", "click 0 0");
+        Assert.Equal("wow face", Face);
+        Vector3 body = Program.Find("Body").transform.position;
+        Run("wait 1", "button Feather", $"click {body.x} {body.y}", "wait 1", "button Grab", $"press {body.x} {body.y}",
+            "move 9 0", "release", "button Hug", "press 5 5", "wait 1.1", "release", "wait 0.1");
+        Assert.Equal(1, Logged("Valid throw detected!"));
+        Assert.False(Get<DraggableRagDoll>("BubbleBuddy").isDragging);
+        Assert.DoesNotContain(Player.log, line => line.StartsWith("ERROR"));
+    }
+
+    [Fact]
     public void ConfettiLastsItsDurationPlusItsLongestLifetime()
     {
         At(5);

@@ -8,7 +8,7 @@ public partial class FacialAnimationController : MonoBehaviour
     // Reference to the SpriteRenderer for the face
     public SpriteRenderer faceSpriteRenderer;
 
-    // List of all face sprites here; defaultFace is declared in FacialAnimationController.2.cs
+    // List of all face sprites here; defaultFace is declared in FacialAnimationController.Expressions.cs
     public Sprite shockedFace;
     public Sprite smile;
     public Sprite hugSmile;
@@ -49,7 +49,7 @@ public partial class FacialAnimationController : MonoBehaviour
         SetFaceExpression("default");
     }
 
-    // The expressions that the switch in FacialAnimationController.2.cs does not name
+    // The expressions that the switch in FacialAnimationController.Expressions.cs does not name
     private void SetDictionaryExpression(string conditionKey)
     {
         // Check if the condition key exists in the dictionary

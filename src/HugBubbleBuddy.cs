@@ -60,8 +60,8 @@ public class HugBubbleBuddy : MonoBehaviour
     /// </summary>
     void Start()
     {
-        originalColor = new Color(1f, 1f, 1f, 1f);
-        poppedColor = new Color(1f, 0f, 0f, 1f); 
+        originalColor = Color.white;
+        poppedColor = Color.red; 
 
 
         originalBodyScale = bodySprite.localScale;
@@ -239,7 +239,6 @@ public class HugBubbleBuddy : MonoBehaviour
         Debug.Log("spawning explosion");
         var spawnedObject = Instantiate(explode, explodeSpawnPoint.position, Quaternion.identity);
         aud.Play();
-        var particleSystem = spawnedObject.GetComponent<ParticleSystem>();
         ragDollExploder.ExplodeRagdoll();
         faceSprite.SetActive(false);
         musicSource.Stop();

@@ -42,7 +42,6 @@ public class BubbleBuddyController : MonoBehaviour
     private bool isDizzy = false;
     private Coroutine dizzyCoroutine;
     
-    [System.Obsolete]
     void Update() 
     {
         CheckGroundedLogic();

@@ -11,7 +11,7 @@ public class PlayerStats : MonoBehaviour
 
     [SerializeField] public TMP_Text coins;
 
-    [SerializeField] void Update()
+    void Update()
     {
         updateCash();
     }

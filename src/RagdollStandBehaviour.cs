@@ -15,9 +15,9 @@ public class RagdollStandBehaviour : MonoBehaviour
     {
         if (correctMovement)
         {
-            foreach (var v in muscles)
+            foreach (var muscle in muscles)
             {
-                v.ActivateMuscle();
+                muscle.ActivateMuscle();
             }
         }
     }

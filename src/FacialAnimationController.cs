@@ -52,10 +52,10 @@ public partial class FacialAnimationController : MonoBehaviour
     // The expressions that the switch in FacialAnimationController.Expressions.cs does not name
     private void SetDictionaryExpression(string conditionKey)
     {
-        // Check if the condition key exists in the dictionary
+        // Check if the condition key exists in the dictionary; an unknown key leaves the current
+        // face and logs a warning.
         if (faceExpressions.ContainsKey(conditionKey))
         {
-            // An unknown key leaves the current face and logs a warning.
             faceRenderer.sprite = faceExpressions[conditionKey];
         }
         else

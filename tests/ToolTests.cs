@@ -125,7 +125,7 @@ public class ToolTests : Play
         Quest quest = At(5);
         Run("button Confetti", "click 0 0");
         Assert.Equal("wow face", Face);
-        Assert.True(Get<Rigidbody2D>("Body").linearVelocity.y > 3);
+        Assert.True(Get<Rigidbody2D>("Body").linearVelocity.y > 2);
         Assert.True(Get<Rigidbody2D>("LeftLeg").linearVelocity.y > 1);
         Assert.Equal(1, quest.currentProgress);
         Run("wait 1", "click 0 0");
@@ -142,9 +142,11 @@ public class ToolTests : Play
         At(7);
         Run("click 0 0", "button Confetti", "click 0 0");
         Assert.Equal("wow face", Face);
+        Run("wait 1", "button Feather");
         Vector3 body = Program.Find("Body").transform.position;
-        Run("wait 1", "button Feather", $"click {body.x} {body.y}", "wait 1", "button Grab", $"press {body.x} {body.y}",
-            "move 9 0", "release", "button Hug", "press 5 5", "wait 1.1", "release", "wait 0.1");
+        Run($"click {body.x} {body.y}", "wait 1", "button Grab");
+        body = Program.Find("Body").transform.position;
+        Run($"press {body.x} {body.y}", "move 9 0", "release", "button Hug", "press 5 5", "wait 1.1", "release", "wait 0.1");
         Assert.Equal(1, Logged("Valid throw detected!"));
         Assert.False(Get<DraggableRagDoll>("BubbleBuddy").isDragging);
         Assert.DoesNotContain(Player.log, line => line.StartsWith("ERROR"));

@@ -237,7 +237,7 @@ public class HugBubbleBuddy : MonoBehaviour
     {
         isDead = true;
         Debug.Log("spawning explosion");
-        var spawnedObject = Instantiate(explode, explodeSpawnPoint.position, Quaternion.identity);
+        Instantiate(explode, explodeSpawnPoint.position, Quaternion.identity);
         aud.Play();
         ragDollExploder.ExplodeRagdoll();
         faceSprite.SetActive(false);
